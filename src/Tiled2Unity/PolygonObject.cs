@@ -1,0 +1,12 @@
+/*
+ * Marks a polygon object imported from a Tiled map and holds no data.
+ */
+using UnityEngine;
+
+namespace Tiled2Unity
+{
+    public class PolygonObject : TmxObject
+    {
+
+    }
+}
