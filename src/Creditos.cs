@@ -17,7 +17,7 @@ public class Creditos : MonoBehaviour
         
         transform.Translate(new Vector3(0,velY*Time.deltaTime,0));
         if(Input.GetKeyDown(KeyCode.Space)){
-            SceneManager.LoadScene("Menu");
+            UnityEngine.SceneManagement.SceneManager.LoadScene("Menu");
         }
     }
 }

@@ -128,7 +128,7 @@ public class DialogosArmeth : MonoBehaviour
         }
 
         Debug.Log("Hola");
-        SceneManager.LoadScene("Outro");
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Outro");
     yield return null;
     }
 

@@ -101,7 +101,7 @@ public class GameManager : MonoBehaviour
 
         if(Time.timeScale == 0){
             if(Input.GetKeyDown(KeyCode.M)){
-                SceneManager.LoadScene("Menu");
+                UnityEngine.SceneManagement.SceneManager.LoadScene("Menu");
             }
         }
 
@@ -219,6 +219,11 @@ public class GameManager : MonoBehaviour
     }
 
     public void paraMusica(){
+        if(nivel == 1){
+            MusicaFondo.Stop();
+        }else if (nivel == 2){
+            MusicaFondo2.Stop();
+        }
     }
     
     private void MenuPausa(){
