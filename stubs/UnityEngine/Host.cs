@@ -55,13 +55,13 @@ namespace UnityEngine
             Time.now += Time.deltaTime;
             Time.frameCount++;
 
-            foreach (MonoBehaviour mb in Behaviours().Where(m => !m.awoken))
+            foreach (MonoBehaviour mb in Active<MonoBehaviour>().Where(m => !m.awoken))
             {
                 mb.awoken = true;
                 mb.Call("Awake");
                 if (mb.enabled) mb.Call("OnEnable");
             }
-            foreach (MonoBehaviour mb in Behaviours())
+            foreach (MonoBehaviour mb in Active<MonoBehaviour>())
             {
                 if (!mb.started && mb.enabled && mb.gameObject.activeInHierarchy)
                 {
@@ -70,7 +70,7 @@ namespace UnityEngine
                 }
             }
             Physics2D.Step(Time.deltaTime);
-            foreach (MonoBehaviour mb in Behaviours())
+            foreach (MonoBehaviour mb in Active<MonoBehaviour>())
             {
                 if (mb.started && mb.enabled && mb.gameObject.activeInHierarchy) mb.Call("Update");
             }
@@ -101,8 +101,8 @@ namespace UnityEngine
             return !Application.quit;
         }
 
-        static List<MonoBehaviour> Behaviours() =>
-            scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
+        // The components of that type on active scene objects, disabled ones too.
+        internal static List<T> Active<T>() => scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToList();
 
         static void Kill(GameObject g)
         {
@@ -165,8 +165,8 @@ namespace UnityEngine
 
         static void Send((Collider2D a, Collider2D b) pair, string message)
         {
-            foreach (MonoBehaviour mb in pair.a.gameObject.components.OfType<MonoBehaviour>().ToList()) mb.Call(message, pair.b);
-            foreach (MonoBehaviour mb in pair.b.gameObject.components.OfType<MonoBehaviour>().ToList()) mb.Call(message, pair.a);
+            pair.a.gameObject.Message(message, pair.b);
+            pair.b.gameObject.Message(message, pair.a);
         }
     }
 }

@@ -35,8 +35,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 
-        public static T[] FindObjectsOfType<T>() where T : Object =>
-            Host.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
+        public static T[] FindObjectsOfType<T>() where T : Object => Host.Active<T>().ToArray();
     }
 
     public class GameObject : Object
@@ -72,9 +71,11 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() where T : Component =>
             GetComponent<T>() ?? transform.children.Select(t => t.gameObject.GetComponentInChildren<T>()).FirstOrDefault(c => !(c is null));
 
-        public void SendMessage(string method)
+        public void SendMessage(string method) => Message(method);
+
+        internal void Message(string method, Collider2D other = null)
         {
-            foreach (MonoBehaviour mb in components.OfType<MonoBehaviour>().ToList()) mb.Call(method);
+            foreach (MonoBehaviour mb in components.OfType<MonoBehaviour>().ToList()) mb.Call(method, other);
         }
 
         public static GameObject[] FindGameObjectsWithTag(string tag) =>

@@ -45,8 +45,7 @@ namespace UnityEngine
     {
         const float Gravity = -9.81f;
 
-        internal static IEnumerable<Collider2D> Colliders() =>
-            Host.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Collider2D>().Where(c => c.enabled).ToList();
+        static List<Collider2D> Colliders() => Host.Active<Collider2D>().Where(c => c.enabled).ToList();
 
         public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask = -1)
         {
@@ -96,13 +95,13 @@ namespace UnityEngine
         // Moves the bodies, x then y, then sends the trigger messages.
         internal static void Step(float dt)
         {
-            foreach (Rigidbody2D body in Host.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Rigidbody2D>().ToList())
+            foreach (Rigidbody2D body in Host.Active<Rigidbody2D>())
             {
                 if (body.bodyType == RigidbodyType2D.Dynamic) body.velocity.y += Gravity * dt;
                 if (Move(body, new Vector3(body.velocity.x * dt, 0, 0))) body.velocity.x = 0;
                 if (Move(body, new Vector3(0, body.velocity.y * dt, 0))) body.velocity.y = 0;
             }
-            Host.Triggers(Colliders().ToList());
+            Host.Triggers(Colliders());
         }
 
         // True when a Dynamic body would overlap a solid collider of another object, and stays put.
