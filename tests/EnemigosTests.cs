@@ -341,19 +341,10 @@ public class EnemigosTests
         Assert.True(Object.FindObjectOfType<DialogosArmeth>().Habla);
     }
 
-    [Fact]
-    public void Armeth_vencida_en_la_primera_fase_da_paso_al_dialogo()
-    {
-        Armeth a = Jefe(h, 10).GetComponent<Armeth>();
-        Frames(1);
-        a.GetComponent<Enemigo>().vida = 0;
-        Frames(1);
-        Assert.False(a.enabled);
-        Assert.True(a.GetComponent<DialogosArmeth>().Habla);
-    }
-
+    // The boss before its battle: Armeth waits while its dialog runs.
     static DialogosArmeth Dialogo(GameObject jefe, params string[] acciones)
     {
+        jefe.GetComponent<Armeth>().enabled = false;
         DialogosArmeth d = jefe.GetComponent<DialogosArmeth>();
         d.SetDialogos = acciones.Select(a => new DialogosArmeth.Dialogos { dial = new[] { "uno", "dos" }, sigAccion = a }).ToArray();
         d.velDialogos = 1;
@@ -376,7 +367,6 @@ public class EnemigosTests
     public void El_dialogo_del_jefe_pasa_sus_lineas_y_devuelve_al_heroe()
     {
         DialogosArmeth d = Dialogo(Jefe(h, 20), "EnablePlayer");
-        d.GetComponent<Armeth>().enabled = false;
         h.enabled = false;
         d.Habla = true;
         Frames(2);
@@ -396,7 +386,6 @@ public class EnemigosTests
     public void El_jefe_camina_hasta_su_sitio_y_sigue_hablando()
     {
         DialogosArmeth d = Dialogo(Jefe(h, 20), "Mueve", "");
-        d.GetComponent<Armeth>().enabled = false;
         d.Habla = true;
         Frames(1);
         Host.Frame(Dt, KeyCode.Space);
@@ -411,13 +400,11 @@ public class EnemigosTests
     }
 
     [Fact]
-    public void Batalla_y_Batalla2_empiezan_cada_fase()
+    public void Batalla_empieza_la_lucha_y_Armeth_vencida_pasa_a_Batalla2()
     {
         DialogosArmeth d = Dialogo(Jefe(h, 20), "Batalla", "Batalla2");
         Armeth a = d.GetComponent<Armeth>();
-        a.enabled = false;
         h.enabled = false;
-        d.indiceSet = 0;
         d.Habla = true;
         Frames(1);
         for (int i = 0; i < 2; i++)
@@ -429,6 +416,8 @@ public class EnemigosTests
         Assert.True(h.enabled);
         a.GetComponent<Enemigo>().vida = 0;
         Frames(1);
+        Assert.False(a.enabled);
+        Assert.True(d.Habla);
         for (int i = 0; i < 2; i++)
         {
             Host.Frame(Dt, KeyCode.Space);
@@ -445,7 +434,6 @@ public class EnemigosTests
     public void El_fundido_va_a_negro_y_pide_el_Outro()
     {
         DialogosArmeth d = Dialogo(Jefe(h, 20), "Fundido");
-        d.GetComponent<Armeth>().enabled = false;
         d.velDialogos = 0;
         d.Habla = true;
         Frames(4);
