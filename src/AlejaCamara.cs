@@ -22,12 +22,14 @@ public class AlejaCamara : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision) {
         if(collision.GetComponent<PlayerController>()){
+            StopAllCoroutines();
             StartCoroutine(MoveCamera());
         }
     }
 
     IEnumerator MoveCamera(){
         while(camera.orthographicSize<DistAlejado){
+            velAlej = dif*Time.deltaTime/tiempoAlej;
             camera.orthographicSize+=velAlej;
             yield return new WaitForSeconds(Time.deltaTime);
         }

@@ -74,7 +74,8 @@ public class Armeth : MonoBehaviour
             Fase1();
         }else{
             if(!fase2){
-                dispara();
+                if(!IsInvoking("dispara"))
+                    dispara();
                 Invoke("dispara2", velDisp/2);
                 fase2=true;
             }

@@ -47,7 +47,7 @@ public class Bublin : MonoBehaviour
 
     void Giro(){
         bool grounded = Physics2D.Linecast(transform.position,frente.transform.position,1<<LayerMask.NameToLayer("Suelo"));
-        bool enemy = Physics2D.Linecast(frente.transform.position,new Vector2(frente.transform.position.x + 0.1f* dir,0),1<<LayerMask.NameToLayer("Enemigo"));
+        bool enemy = Physics2D.Linecast(frente.transform.position,new Vector2(frente.transform.position.x + 0.1f* dir,frente.transform.position.y),1<<LayerMask.NameToLayer("Enemigo"));
         if(grounded || enemy)
         {
             transform.localScale = new Vector3(-dir,1,1);

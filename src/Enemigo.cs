@@ -49,11 +49,11 @@ public class Enemigo : MonoBehaviour
 
     public void suena(){
         if(gameObject.GetComponent<Bublin>()){
-            if(gm.bublinMuerte.GetComponent<AudioSource>()!=null){
+            if(gm.bublinMuerte!=null){
                 gm.bublinMuerte.Play();
             }
         }else if(gameObject.GetComponent<Cephablin>()){
-            if(gm.cephaMuerte.GetComponent<AudioSource>()!=null){
+            if(gm.cephaMuerte!=null){
                 gm.cephaMuerte.Play();
             }
         }

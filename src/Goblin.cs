@@ -58,9 +58,9 @@ public class Goblin : MonoBehaviour
             }
             ray = Physics2D.Raycast(Raycast.position, new Vector2(Sentido,0), DistanciaDeVision);
             Debug.DrawRay(Raycast.position,new Vector3(Sentido*DistanciaDeVision,0, 0),Color.red);
-            ray2 = Physics2D.Raycast(Raycast.position, new Vector2(Sentido*DistanciaDeVision,2), DistanciaDeVision);
+            ray2 = Physics2D.Raycast(Raycast.position, new Vector2(Sentido*DistanciaDeVision,AnguloCono), DistanciaDeVision);
             Debug.DrawRay(Raycast.position,new Vector2(Sentido*DistanciaDeVision,AnguloCono),Color.red);
-            ray3 = Physics2D.Raycast(Raycast.position, new Vector2(Sentido*DistanciaDeVision,-2), DistanciaDeVision);
+            ray3 = Physics2D.Raycast(Raycast.position, new Vector2(Sentido*DistanciaDeVision,-AnguloCono), DistanciaDeVision);
             Debug.DrawRay(Raycast.position,new Vector2(Sentido*DistanciaDeVision,-AnguloCono),Color.red);
             rayo = ray.collider!=null && ray.collider.gameObject.GetComponent<PlayerController>() || ray2.collider!=null && ray2.collider.gameObject.GetComponent<PlayerController>() || ray3.collider!=null && ray3.collider.gameObject.GetComponent<PlayerController>();
             

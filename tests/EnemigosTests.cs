@@ -124,10 +124,14 @@ public class EnemigosTests
         Nivel1.Caja("Muro", 56.75f, 1, 0.2f, 2, capa: Nivel1.Capa("Suelo"));
         Bublin enemigo = Bublin(60);
         Enemigo("Otro", 61.2f, 0.5f);
+        Bublin alto = Bublin(64);
+        Pon(alto, 64, 5.5f);
+        Enemigo("Debajo", 64.75f, 2);
         Frames(1);
         Assert.Equal(-1, izquierda.transform.localScale.x);
         Assert.Equal(-1, muro.transform.localScale.x);
         Assert.Equal(-1, enemigo.transform.localScale.x);
+        Assert.Equal(1, alto.transform.localScale.x);
         enemigo.GetComponent<Enemigo>().vida = 0;
         Frames(1);
         Assert.True(enemigo.GetComponent<Animator>().GetBool("Muerte"));
@@ -428,6 +432,9 @@ public class EnemigosTests
         Assert.True(d.GetComponent<Collider2D>().isTrigger);
         Assert.Equal(1.5f, n.gm.musicBoss.pitch);
         Assert.True(a.faseFinal && a.enabled);
+        Proyectil[] antes = Object.FindObjectsOfType<Proyectil>();
+        Segundos(1.9f);
+        Assert.Equal(3, Object.FindObjectsOfType<Proyectil>().Except(antes).Count());
     }
 
     [Fact]

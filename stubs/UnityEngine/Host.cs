@@ -138,6 +138,8 @@ namespace UnityEngine
             if (Step(r)) routines.Add(r);
         }
 
+        internal static void StopRoutines(MonoBehaviour mb) => routines.RemoveAll(r => r.mb == mb);
+
         // Runs a coroutine up to its next yield: null waits a frame, WaitForSeconds game time.
         static bool Step(Routine r)
         {

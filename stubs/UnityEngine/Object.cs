@@ -138,7 +138,9 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) => Host.invokes.Add((this, methodName, Time.now + time));
         public void CancelInvoke() => Host.invokes.RemoveAll(i => i.mb == this);
+        public bool IsInvoking(string methodName) => Host.invokes.Exists(i => i.mb == this && i.method == methodName);
         public void StartCoroutine(IEnumerator routine) => Host.StartRoutine(this, routine);
+        public void StopAllCoroutines() => Host.StopRoutines(this);
     }
 
     public class Transform : Component
