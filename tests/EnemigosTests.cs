@@ -1,4 +1,4 @@
-// Jobs 19–29: enemies, bosses, burning, freezing and the potion generator, placed in the start's
+// Enemies, bosses, burning, freezing and the potion generator, placed in the start's
 // Level 1 scene (its GameManager and hero) as a scene would hold them.
 using UnityEngine;
 using static Ayuda;

@@ -1,4 +1,4 @@
-// Jobs 34 and 35: cameras and scenery.
+// Cameras and scenery.
 using UnityEngine;
 using static Ayuda;
 

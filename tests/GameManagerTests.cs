@@ -1,4 +1,4 @@
-// Jobs 12–18: the GameManager, its HUD and dialogs, on the start's Level 1 scene.
+// The GameManager, its HUD and dialogs, on the start's Level 1 scene.
 using UnityEngine;
 using static Ayuda;
 

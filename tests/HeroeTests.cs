@@ -1,4 +1,4 @@
-// Jobs 1–11: the hero (PlayerController) on the start's Level 1 scene.
+// The hero (PlayerController) on the start's Level 1 scene.
 using UnityEngine;
 using static Ayuda;
 

@@ -1,4 +1,4 @@
-// Jobs 30–33 and 36: menus, cutscenes, credits and the imported maps' components.
+// Menus, cutscenes, credits and the imported maps' components.
 using Tiled2Unity;
 using UnityEngine;
 using UnityEngine.UI;
