@@ -94,7 +94,7 @@ public class PlayerController : MonoBehaviour
         // Mana con el tiempo
         Invoke("GeneraMana", TiempoGeneraMana);
 
-        //Comprobamos si en la escena actual hay generadores de vida o p6ociones
+        //Comprobamos si en la escena actual hay generadores de vida o pociones
         generaVidas = FindObjectsOfType<GeneraRandomBoss>();
 
 
@@ -154,7 +154,7 @@ public class PlayerController : MonoBehaviour
                 {
 				    // While the player rises, a line from the body to the Cabesa probe on the
 				    // Suelo layer finds a platform overhead; one tagged JumpThu becomes a trigger
-				    // so the player passes up through it, and OnTriggerExit2D makes layer 8
+				    // so the player passes up through it, and OnTriggerExit2D makes Suelo-layer
 				    // colliders solid again.
 				    RaycastHit2D hit = Physics2D.Linecast(transform.position, Cabesa.position, 1 << LayerMask.NameToLayer("Suelo"));
 				    if (hit)
@@ -512,9 +512,9 @@ public class PlayerController : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D collision)
     {
-        // A collider on layer 8 that the player leaves is set back to solid; when JumpThu
+        // A collider on the Suelo layer that the player leaves is set back to solid; when JumpThu
         // platforms sit on that layer, this undoes the trigger switch made in Update.
-        if (collision.gameObject.layer == 8)
+        if (collision.gameObject.layer == LayerMask.NameToLayer("Suelo"))
             collision.isTrigger = false;
     }
     void Animaciones()
