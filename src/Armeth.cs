@@ -128,8 +128,7 @@ public class Armeth : MonoBehaviour
     }
 
     float setDir(){
-        float dir = (player.position.x-transform.position.x)/Mathf.Abs(player.position.x-transform.position.x);
-        return dir;
+        return (player.position.x-transform.position.x)/Mathf.Abs(player.position.x-transform.position.x);
     }
 
     void Fase1(){

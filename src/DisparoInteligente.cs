@@ -12,8 +12,8 @@ public class DisparoInteligente : MonoBehaviour
 
     public void Dispara(){
         Debug.DrawLine(transform.position, target.transform.position, Color.cyan, 2);
-        shot.gameObject.transform.rotation = Quaternion.Euler(0,0,otroSetAngle());
-        shot.transform.position = transform.position + new Vector3(0,0,0);
+        shot.transform.rotation = Quaternion.Euler(0,0,otroSetAngle());
+        shot.transform.position = transform.position;
         Instantiate(shot);
     }
 
