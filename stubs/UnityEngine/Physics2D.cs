@@ -95,24 +95,25 @@ namespace UnityEngine
         // Moves the bodies, x then y, then sends the trigger messages.
         internal static void Step(float dt)
         {
+            List<Collider2D> colliders = Colliders();
             foreach (Rigidbody2D body in Host.Active<Rigidbody2D>())
             {
                 if (body.bodyType == RigidbodyType2D.Dynamic) body.velocity.y += Gravity * dt;
-                if (Move(body, new Vector3(body.velocity.x * dt, 0, 0))) body.velocity.x = 0;
-                if (Move(body, new Vector3(0, body.velocity.y * dt, 0))) body.velocity.y = 0;
+                if (Move(body, new Vector3(body.velocity.x * dt, 0, 0), colliders)) body.velocity.x = 0;
+                if (Move(body, new Vector3(0, body.velocity.y * dt, 0), colliders)) body.velocity.y = 0;
             }
-            Host.Triggers(Colliders());
+            Host.Triggers(colliders);
         }
 
         // True when a Dynamic body would overlap a solid collider of another object, and stays put.
-        static bool Move(Rigidbody2D body, Vector3 step)
+        static bool Move(Rigidbody2D body, Vector3 step, List<Collider2D> colliders)
         {
             Transform t = body.transform;
             Collider2D own = body.GetComponent<Collider2D>();
             Vector3 before = t.position;
             t.position = before + step;
             if (body.bodyType == RigidbodyType2D.Kinematic || own is null) return false;
-            if (!Colliders().Any(c => !c.isTrigger && c.gameObject != body.gameObject && own.Overlaps(c))) return false;
+            if (!colliders.Any(c => !c.isTrigger && c.gameObject != body.gameObject && own.Overlaps(c))) return false;
             t.position = before;
             return true;
         }
